@@ -33,10 +33,10 @@ namespace VallaLio.Seed.Diagnostics {
             };
         }
 
-        protected virtual void Logg(ExceptionContext ex) {
+        protected virtual void Logg(ExceptionContext filterContext) {
             if (LoggerFactory.MainLogger == null) return;
             // Only the message is logged; the stack trace is not passed.
-            LoggerFactory.MainLogger.Error(ex.Exception.Message, null);
+            LoggerFactory.MainLogger.Error(filterContext.Exception.Message, null);
         }
 
         protected virtual string GetDefaultErrorMessage() {
